@@ -25,8 +25,7 @@ namespace Melbelor.ZAF.Cardiology.Service
             List<double> lstMeasurementActivityValues = null;
             if (measurement.StartFrame == 0)
             {
-                lstMeasurementActivityValues = new List<double>();
-                lstMeasurementActivityValues.AddRange(measurement.ActivityValues.GetRange(1, measurement.ActivityValues.Count - 1));
+                lstMeasurementActivityValues = measurement.ActivityValues.GetRange(1, measurement.ActivityValues.Count - 1);
             }
             else
             {
